@@ -163,7 +163,7 @@ public partial class FeedbackSubSiteMaster : System.Web.UI.MasterPage
                         tabs1.Controls.Add(mli);
                         // The same style is set again on each pass, so the list ends up with one
                         // value however many items it has.
-                        tabs1.Attributes.Add("style", "border: 1px solid #999999;background-color: #F0F0F0;box-shadow: 0px 0px 8px #999999; -moz-box-shadow: 0px 0px 10px #999999;-webkit-box-shadow: 0px 0px 10px #999999;border: 1px solid #D9D9D9;border-radius: 15px;");
+                        tabs1.Attributes.Add("style", "background-color: #F0F0F0;box-shadow: 0px 0px 8px #999999; -moz-box-shadow: 0px 0px 10px #999999;-webkit-box-shadow: 0px 0px 10px #999999;border: 1px solid #D9D9D9;border-radius: 15px;");
                         HtmlGenericControl subMasterList = new HtmlGenericControl("a");
 
                         // Menu links open in a new browser tab.
@@ -194,7 +194,7 @@ public partial class FeedbackSubSiteMaster : System.Web.UI.MasterPage
                     {
                         HtmlGenericControl mli = new HtmlGenericControl("li");
                         tabs2.Controls.Add(mli);
-                        tabs2.Attributes.Add("style", "border: 1px solid #999999;background-color: #F0F0F0;box-shadow: 0px 0px 8px #999999; -moz-box-shadow: 0px 0px 10px #999999;-webkit-box-shadow: 0px 0px 10px #999999;border: 1px solid #D9D9D9;border-radius: 15px;");
+                        tabs2.Attributes.Add("style", "background-color: #F0F0F0;box-shadow: 0px 0px 8px #999999; -moz-box-shadow: 0px 0px 10px #999999;-webkit-box-shadow: 0px 0px 10px #999999;border: 1px solid #D9D9D9;border-radius: 15px;");
                         HtmlGenericControl subMasterList = new HtmlGenericControl("a");
                         subMasterList.Attributes.Add("target", "_blank");
                         subMasterList.Attributes.Add("href", Convert.ToString(dvOperationlist[items]["PageName"]));
@@ -220,7 +220,7 @@ public partial class FeedbackSubSiteMaster : System.Web.UI.MasterPage
                     {
                         HtmlGenericControl mli = new HtmlGenericControl("li");
                         tabs3.Controls.Add(mli);
-                        tabs3.Attributes.Add("style", "border: 1px solid #999999;background-color: #F0F0F0;box-shadow: 0px 0px 8px #999999; -moz-box-shadow: 0px 0px 10px #999999;-webkit-box-shadow: 0px 0px 10px #999999;border: 1px solid #D9D9D9;border-radius: 15px;");
+                        tabs3.Attributes.Add("style", "background-color: #F0F0F0;box-shadow: 0px 0px 8px #999999; -moz-box-shadow: 0px 0px 10px #999999;-webkit-box-shadow: 0px 0px 10px #999999;border: 1px solid #D9D9D9;border-radius: 15px;");
                         HtmlGenericControl subMasterList = new HtmlGenericControl("a");
                         subMasterList.Attributes.Add("target", "_blank");
                         subMasterList.Attributes.Add("href", Convert.ToString(dvReportlist[items]["PageName"]));
@@ -245,7 +245,7 @@ public partial class FeedbackSubSiteMaster : System.Web.UI.MasterPage
                     {
                         HtmlGenericControl mli = new HtmlGenericControl("li");
                         tabs4.Controls.Add(mli);
-                        tabs4.Attributes.Add("style", "border: 1px solid #999999;background-color: #F0F0F0;box-shadow: 0px 0px 8px #999999; -moz-box-shadow: 0px 0px 10px #999999;-webkit-box-shadow: 0px 0px 10px #999999;border: 1px solid #D9D9D9;border-radius: 15px;");
+                        tabs4.Attributes.Add("style", "background-color: #F0F0F0;box-shadow: 0px 0px 8px #999999; -moz-box-shadow: 0px 0px 10px #999999;-webkit-box-shadow: 0px 0px 10px #999999;border: 1px solid #D9D9D9;border-radius: 15px;");
                         HtmlGenericControl subMasterList = new HtmlGenericControl("a");
                         subMasterList.Attributes.Add("target", "_blank");
                         subMasterList.Attributes.Add("href", Convert.ToString(dvChartlist[items]["PageName"]));
@@ -304,8 +304,7 @@ public partial class FeedbackSubSiteMaster : System.Web.UI.MasterPage
 
         //Operation
         MHR.Rows.Add("2510", "Feedback", "Operation", "FBO001", "Online FeedbackTest", "Online_FeedBack.aspx", "HelpPage.Html", "1", "2");
-        // The page name contains a space and is used in the href unchanged.
-        MHR.Rows.Add("2514", "Feedback", "Operation", "FBO002", "Grievance Mail", "Grievance Mail.aspx", "HelpPage.Html", "2", "2");
+        MHR.Rows.Add("2514", "Feedback", "Operation", "FBO002", "Grievance Mail", "Grievance_Mail.aspx", "HelpPage.Html", "2", "2");
         
         //Report
         MHR.Rows.Add("2506", "Feedback", "Report", "FBR001", "Feed Back Report", "Feedback_report.aspx", "HelpPage.Html", "1", "3");

@@ -191,6 +191,8 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
             var CctoMail = Convert.ToString(ds.Tables[0].Rows[0]["Query_Sent_Mail_Cc"]);
             var BCctoMail = Convert.ToString(ds.Tables[0].Rows[0]["Query_Sent_Mail_BCc"]);
             MailMessage msg = new MailMessage();
+            // Mono sends no message whose Body was never set.
+            msg.Body = "";
             if ((Convert.ToString(ds.Tables[0].Rows[0]["Query_Sent_Mail_Cc"]).Length > 4)
             || (Convert.ToString(ds.Tables[0].Rows[0]["Query_Sent_Mail_BCc"]).Length > 4))
             {
@@ -325,6 +327,8 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
 
 
                     MailMessage msg = new MailMessage();
+                    // Mono sends no message whose Body was never set.
+                    msg.Body = "";
                     msg.To.Add(mailsub.ToString());
 
 
@@ -376,6 +380,8 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
 
 
         MailMessage msg = new MailMessage();
+        // Mono sends no message whose Body was never set.
+        msg.Body = "";
 
         msg.To.Add(strto);
 

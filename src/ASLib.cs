@@ -1,15 +1,12 @@
 using System;
 using System.Configuration;
 using System.Data;
-using System.Data.SqlClient;
-using System.IO;
 using System.Security.Cryptography;
 using System.Text;
-using System.Web;
 
 /// <summary>
-/// Helpers of the grievance pages: the encrypted ids they are called with, and SQL on
-/// Application["Connection_string"].
+/// Helpers of the grievance pages: the encrypted ids they are called with, and SQL through
+/// DAccess2.
 /// </summary>
 public static class ASLib
 {
@@ -33,37 +30,20 @@ public static class ASLib
         }
     }
 
-    private static SqlConnection NewConnection()
-    {
-        return new SqlConnection(Convert.ToString(HttpContext.Current.Application["Connection_string"]));
-    }
-
     public static DataSet FillDataset(string sql, string tableName)
     {
-        DataSet ds = new DataSet();
-        using (SqlConnection cn = NewConnection())
-        {
-            new SqlDataAdapter(sql, cn).Fill(ds, tableName);
-        }
+        DataSet ds = new DAccess2().select_method_wo_parameter(sql, "Text");
+        ds.Tables[0].TableName = tableName;
         return ds;
     }
 
     public static DataTable FillDataTable(string sql)
     {
-        DataTable table = new DataTable();
-        using (SqlConnection cn = NewConnection())
-        {
-            new SqlDataAdapter(sql, cn).Fill(table);
-        }
-        return table;
+        return new DAccess2().select_method_wo_parameter(sql, "Text").Tables[0];
     }
 
     public static int ExecNonQuery(string sql)
     {
-        using (SqlConnection cn = NewConnection())
-        {
-            cn.Open();
-            return new SqlCommand(sql, cn).ExecuteNonQuery();
-        }
+        return new DAccess2().update_method_wo_parameter(sql, "Text");
     }
 }

@@ -32,9 +32,9 @@ public class DAccess2
     {
         DataSet ds = new DataSet();
         using (SqlCommand cmd = NewCommand(sql, hat, type))
+        using (cmd.Connection)
         {
             new SqlDataAdapter(cmd).Fill(ds);
-            cmd.Connection.Dispose();
         }
         return ds;
     }
@@ -50,11 +50,10 @@ public class DAccess2
     public int update_method_wo_parameter(string sql, string type)
     {
         using (SqlCommand cmd = NewCommand(sql, null, type))
+        using (cmd.Connection)
         {
             cmd.Connection.Open();
-            int rows = cmd.ExecuteNonQuery();
-            cmd.Connection.Dispose();
-            return rows;
+            return cmd.ExecuteNonQuery();
         }
     }
 

@@ -61,24 +61,16 @@ def result_set(names, rows):
 
 
 def read_value(data, pos):
-    """One RPC parameter value: its TYPE_INFO, then the value."""
+    """One RPC parameter value (an int or a string, as SqlClient sends them): its TYPE_INFO, then the value."""
     kind = data[pos]
     pos += 1
-    if kind in (0x26, 0x68, 0x6d, 0x6f):
+    if kind == 0x26:
         size = data[pos + 1]
         raw, pos = data[pos + 2:pos + 2 + size], pos + 2 + size
-        if not size:
-            return None, pos
-        if kind == 0x6d:
-            return struct.unpack('<d' if size == 8 else '<f', raw)[0], pos
-        if kind == 0x6f:
-            days, ticks = struct.unpack('<iI', raw)
-            moment = datetime.datetime(1900, 1, 1) + datetime.timedelta(days=days, milliseconds=ticks * 10 / 3)
-            return moment.strftime('%Y-%m-%d %H:%M:%S.%f')[:23], pos
-        return int.from_bytes(raw, 'little', signed=True), pos
-    if kind in (0xe7, 0xef, 0xa7, 0xaf, 0xa5, 0xad):
+        return int.from_bytes(raw, 'little', signed=True) if size else None, pos
+    if kind == 0xe7:
         maxlen = struct.unpack_from('<H', data, pos)[0]
-        pos += 2 if kind in (0xa5, 0xad) else 7
+        pos += 7
         if maxlen == 0xffff:
             total, raw = struct.unpack_from('<Q', data, pos)[0], b''
             pos += 8
@@ -94,16 +86,14 @@ def read_value(data, pos):
             if size == 0xffff:
                 return None, pos + 2
             raw, pos = data[pos + 2:pos + 2 + size], pos + 2 + size
-    elif kind in (0x63, 0x23):
+    elif kind == 0x63:
         size = struct.unpack_from('<i', data, pos + 9)[0]
         if size < 0:
             return None, pos + 13
         raw, pos = data[pos + 13:pos + 13 + size], pos + 13 + size
     else:
         raise ValueError('parameter type 0x%02x is not supported' % kind)
-    if kind in (0xa5, 0xad):
-        return raw, pos
-    return raw.decode('utf-16-le' if kind in (0xe7, 0xef, 0x63) else 'cp1252'), pos
+    return raw.decode('utf-16-le'), pos
 
 
 def rpc(data):

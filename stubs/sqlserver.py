@@ -28,7 +28,11 @@ def error(message):
 def login_reply():
     return (token(0xE3, b'\x07\x05' + COLLATION + b'\x00') + token(0xE3, b'\x01' + bvarchar('Feedback') + bvarchar('master'))
             + token(0xAD, b'\x01\x74\x00\x00\x04' + bvarchar('SQL Server stand-in') + bytes([15, 0, 0, 0]))
-            + struct.pack('<BHHQ', 0xFD, 0, 0, 0))
+            + done(0))
+
+
+def done(status, cmd=0, count=0):
+    return struct.pack('<BHHQ', 0xFD, status, cmd, count)
 
 
 def plp(data):
@@ -45,16 +49,15 @@ def result_set(names, rows):
         kinds = {type(v) for v in values}
         if kinds == {int}:
             size = 4 if all(-2**31 <= v < 2**31 for v in values) else 8
-            info, write = bytes([0x26, size]), (lambda v, size=size: bytes([size]) + v.to_bytes(size, 'little', signed=True))
+            info, null, write = bytes([0x26, size]), b'\x00', (lambda v, size=size: bytes([size]) + v.to_bytes(size, 'little', signed=True))
         elif kinds and kinds <= {int, float}:
-            info, write = b'\x6d\x08', lambda v: b'\x08' + struct.pack('<d', v)
+            info, null, write = b'\x6d\x08', b'\x00', lambda v: b'\x08' + struct.pack('<d', v)
         elif kinds == {bytes}:
-            info, write = b'\xa5\xff\xff', plp
+            info, null, write = b'\xa5\xff\xff', plp(None), plp
         elif any(len(str(v)) > 4000 for v in values):
-            info, write = b'\xe7\xff\xff' + COLLATION, lambda v: plp(str(v).encode('utf-16-le'))
+            info, null, write = b'\xe7\xff\xff' + COLLATION, plp(None), lambda v: plp(str(v).encode('utf-16-le'))
         else:
-            info, write = b'\xe7\x40\x1f' + COLLATION, lambda v: struct.pack('<H', len(str(v)) * 2) + str(v).encode('utf-16-le')
-        null = b'\xff' * 8 if info[1:3] == b'\xff\xff' else b'\xff\xff' if info[0] == 0xe7 else b'\x00'
+            info, null, write = b'\xe7\x40\x1f' + COLLATION, b'\xff\xff', lambda v: struct.pack('<H', len(str(v)) * 2) + str(v).encode('utf-16-le')
         writers.append(lambda v, write=write, null=null: null if v is None else write(v))
         meta += struct.pack('<IH', 0, 1) + info + bvarchar(name)
     return b'\x81' + meta + b''.join(b'\xd1' + b''.join(w(v) for w, v in zip(writers, row)) for row in rows)
@@ -162,7 +165,7 @@ def open_database(path):
 
 
 def run(db, sql, values):
-    """Runs a batch; returns its tokens, a DONE for each statement."""
+    """Runs a batch; returns the reply's tokens, a DONE for each statement."""
     tokens = [t for t in TOKEN.findall(sql) if not t.isspace() and not t.startswith('--')]
     parts, pos = [], 0
 
@@ -190,7 +193,7 @@ def run(db, sql, values):
     except (sqlite3.Error, ValueError, IndexError) as e:
         parts.append((error(str(e)), DONE_ERROR, 0, 0))
     parts = parts or [(b'', 0, 0, 0)]
-    return b''.join(body + struct.pack('<BHHQ', 0xFD, status | (DONE_MORE if n < len(parts) - 1 else 0), cmd, count)
+    return b''.join(body + done(status | (DONE_MORE if n < len(parts) - 1 else 0), cmd, count)
                     for n, (body, status, cmd, count) in enumerate(parts))
 
 
@@ -237,9 +240,9 @@ class Connection(socketserver.BaseRequestHandler):
                     sql, values = rpc(data)
                     self.send(run(db, sql, values))
                 except ValueError as e:
-                    self.send(error(str(e)) + struct.pack('<BHHQ', 0xFD, DONE_ERROR, 0, 0))
+                    self.send(error(str(e)) + done(DONE_ERROR))
             elif kind == 0x06:
-                self.send(struct.pack('<BHHQ', 0xFD, 0x20, 0, 0))
+                self.send(done(0x20))
         db.close()
 
 

@@ -27,6 +27,11 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
         ds = new DataSet();
         check = ASLib.DecryptData(Request.QueryString["GrievID"]);
         showsubid = Convert.ToInt32(Request.QueryString["showsubid"]);
+        // A postback keeps the boxes as the user left them; btnsend_Click sends them.
+        if (IsPostBack)
+        {
+            return;
+        }
 
         if (showsubid < 7)
         {
@@ -191,8 +196,9 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
             var CctoMail = Convert.ToString(ds.Tables[0].Rows[0]["Query_Sent_Mail_Cc"]);
             var BCctoMail = Convert.ToString(ds.Tables[0].Rows[0]["Query_Sent_Mail_BCc"]);
             MailMessage msg = new MailMessage();
-            // Mono sends no message whose Body was never set.
-            msg.Body = "";
+            msg.Subject = this.txtsub.Text;
+            msg.Body = this.txtbody.Text;
+            msg.IsBodyHtml = true;
             if ((Convert.ToString(ds.Tables[0].Rows[0]["Query_Sent_Mail_Cc"]).Length > 4)
             || (Convert.ToString(ds.Tables[0].Rows[0]["Query_Sent_Mail_BCc"]).Length > 4))
             {
@@ -201,6 +207,10 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
                 {
                     msg.To.Add(mailsub.ToString());
                     msg.CC.Add(CctoMail.ToString());
+                    if (BCctoMail.Length > 4)
+                    {
+                        msg.Bcc.Add(BCctoMail.ToString());
+                    }
                     msg.From = new System.Net.Mail.MailAddress(ConfigurationManager.AppSettings["MailHoster"], FromDisplayName);
                     SmtpClient smt = new SmtpClient();
                     smt.Send(msg);
@@ -327,8 +337,9 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
 
 
                     MailMessage msg = new MailMessage();
-                    // Mono sends no message whose Body was never set.
-                    msg.Body = "";
+                    msg.Subject = mailsub;
+                    msg.Body = Convert.ToString(ds.Tables["GQTable"].Rows[0]["Query_Sent_Mail_Details"]);
+                    msg.IsBodyHtml = true;
                     msg.To.Add(mailsub.ToString());
 
 
@@ -338,6 +349,8 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
 
                     
                     smt.Send(msg);    
+                    msg.Dispose();
+                    smt.Dispose();
 
 
 
@@ -348,11 +361,11 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
                 }
 
 
-                manualld = Attcustdet.select_emailsendstatus(" and showmailid <> 0 ");
+                manualld = Attcustdet.select_emailsendstatus(" and showmailid <> 0 and s_inst_code = '" + Request.Cookies["Dravitor_InstCode"].Value.ToString().Trim().Replace("'", "''") + "'");
 
                 if (manualld.Rows.Count > 0)
                 {
-                    Attcustdet.updownmailstatus("Update  mail_master set nowmailsent = '0' where showmailid <> 0 ");
+                    Attcustdet.updownmailstatus("Update  mail_master set nowmailsent = '0' where showmailid <> 0 and s_inst_code = '" + Request.Cookies["Dravitor_InstCode"].Value.ToString().Trim().Replace("'", "''") + "'");
                 }
 
             }
@@ -375,13 +388,13 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
 
 
         string FromDisplayName = "DravitorApp";
-        string strto = this.txtsub.Text;
-        string mailsub = this.txtbody.Text;
+        string strto = Convert.ToString(ds.Tables[0].Rows[0]["Query_Sent_Mail"]);
+        string mailsub = this.txtsub.Text;
 
 
         MailMessage msg = new MailMessage();
-        // Mono sends no message whose Body was never set.
-        msg.Body = "";
+        msg.Body = this.txtbody.Text;
+        msg.IsBodyHtml = true;
 
         msg.To.Add(strto);
 
@@ -480,16 +493,16 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
                                            "  0 Response_Code, id.user_id Response_Message, '" + Request.Cookies["Dravitor_InstCode"].Value.ToString().Trim().Replace("'", "''") + "', GETDATE(),0 entry_id " +
                                            "  from Grievance_Master gq, userdetails us, institution_details id where " +
 	                                       " (gq.uid collate database_default = us.UserID collate database_default) and us.InstCode collate database_default = id.inst_code collate database_default " +
-	                                       "  and not exists (select * from email_send_history ehis where ehis.Email_Id collate database_default = isnull(us.UEMail,'noreply@college.example') collate database_default and ehis.s_date = GETDATE()" +
+	                                       "  and not exists (select * from email_send_history ehis where ehis.Email_Id collate database_default = isnull(us.UEMail,'noreply@college.example') collate database_default and convert(date, ehis.s_date) = convert(date, GETDATE())" +
 	                                       "  and ehis.Email_Message collate database_default = 'Grievance Mail Master' and ehis.Manual_Mail_Id = gq.Query_Id and ehis.s_inst_code collate database_default = '" + Request.Cookies["Dravitor_InstCode"].Value.ToString().Trim().Replace("'", "''") + "')" +
 	                                       "  and gq.Query_Id = "+ messageid.ToString() +" \n" +
 
                                           " insert into email_send_history (s_date, Email_Id, Email_Message, Manual_Mail_Id, Response_Code, Response_Message, s_inst_code, Entry_Date, Entry_ID) " +
-                                           "  select GETDATE(), isnull(gq.Query_Id,'noreply@college.example'), 'Grievance Mail Master', Query_Id_Ref Email_Message_Id, " +
+                                           "  select GETDATE(), isnull(us.UEMail,'noreply@college.example'), 'Grievance Mail Master', Query_Id_Ref Email_Message_Id, " +
                                            "  0 Response_Code, id.user_id Response_Message, '" + Request.Cookies["Dravitor_InstCode"].Value.ToString().Trim().Replace("'", "''") + "', GETDATE(),0 entry_id " +
                                            "  from Grievance_Master gq, userdetails us, institution_details id where " +
 	                                       " (gq.uid collate database_default = us.UserID collate database_default) and us.InstCode collate database_default = id.inst_code collate database_default " +
-	                                       "  and not exists (select * from email_send_history ehis where ehis.Email_Id collate database_default = isnull(us.UEMail,'noreply@college.example') collate database_default and ehis.s_date = GETDATE()" +
+	                                       "  and not exists (select * from email_send_history ehis where ehis.Email_Id collate database_default = isnull(us.UEMail,'noreply@college.example') collate database_default and convert(date, ehis.s_date) = convert(date, GETDATE())" +
 	                                       "  and ehis.Email_Message collate database_default = 'Grievance Mail Master' and ehis.Manual_Mail_Id = gq.Query_Id and ehis.s_inst_code collate database_default = '" + Request.Cookies["Dravitor_InstCode"].Value.ToString().Trim().Replace("'", "''") + "')" +
 	                                       "  and gq.Query_Id = " + messageid.ToString() + " \n" );
         }

@@ -31,22 +31,22 @@ public partial class FeedbackSubSiteMaster : System.Web.UI.MasterPage
         {
             Response.Redirect("~/Default.aspx");
         }
-        string siva = Convert.ToString(Session["group_code"]);
+        string groupCode = Convert.ToString(Session["group_code"]);
         string CollCode = "";
         string collname;
 
         string ComName;
 
-        string Farcol;
+        string favourColor;
 
-        string Fstcol;
+        string headerColor;
 
         // group_code may hold several codes separated by ';'. Only the first is used, so "12;15"
         // becomes "12".
-        if (siva.Contains(";"))
+        if (groupCode.Contains(";"))
         {
-            string[] spiltval = siva.Split(';');
-            siva = spiltval[0].ToString();
+            string[] groupCodes = groupCode.Split(';');
+            groupCode = groupCodes[0];
 
         }
         // This test reads the whole session value, not the split one. An empty value, "0" or "-1"
@@ -55,7 +55,7 @@ public partial class FeedbackSubSiteMaster : System.Web.UI.MasterPage
         {
             // grouporusercode is a ready-made WHERE condition that is pasted into both menu
             // queries below.
-            grouporusercode = " group_code='" + EscapeSql(siva) + "'";
+            grouporusercode = " group_code='" + EscapeSql(groupCode) + "'";
         }
         else
         {
@@ -73,24 +73,24 @@ public partial class FeedbackSubSiteMaster : System.Web.UI.MasterPage
             collname = (ComName.Length > 1) ? ComName : collname;
         }
         lblcolname.Text = collname;
-        Farcol = da.GetFunction("select Farvour_color from user_color where user_code='" + EscapeSql(Session["UserCode"].ToString()) + "' and college_code='" + EscapeSql(CollCode) + "'");
+        favourColor = da.GetFunction("select Farvour_color from user_color where user_code='" + EscapeSql(Session["UserCode"].ToString()) + "' and college_code='" + EscapeSql(CollCode) + "'");
 
-        Fstcol = "";
+        headerColor = "";
         // A stored "0" stands for no saved colour and gets the default. Any other value, including
         // an empty one, is used as it is.
-        if (Farcol.Trim() == "0")
+        if (favourColor.Trim() == "0")
         {
-            Fstcol = "#06d995";
+            headerColor = "#06d995";
         }
         else
         {
-            Fstcol = Farcol;
+            headerColor = favourColor;
         }
         // The header style and the staff details are set only on the first load. The menu and the
         // stylesheet below are rebuilt on every request.
         if (!IsPostBack)
         {
-            MainDivIdValue.Attributes.Add("style", "background-color:" + Fstcol + ";border-bottom: 6px solid lightyellow; box-shadow: 0 0 11px -4px; height: 58px; left: 0; position: fixed; z-index: 2; top: 0; width: 100%;");
+            MainDivIdValue.Attributes.Add("style", "background-color:" + headerColor + ";border-bottom: 6px solid lightyellow; box-shadow: 0 0 11px -4px; height: 58px; left: 0; position: fixed; z-index: 2; top: 0; width: 100%;");
 
             if (Convert.ToString(Session["Staff_Code"]) != "")
             {
@@ -266,13 +266,13 @@ public partial class FeedbackSubSiteMaster : System.Web.UI.MasterPage
         catch
         {
         }
-        // The hover and border colours use Fstcol. The block is added to the page head on every
+        // The hover and border colours use headerColor. The block is added to the page head on every
         // request, postbacks included.
         LiteralControl literalControl = new LiteralControl();
         literalControl.Text = "<style type=\"text/css\" rel=\"stylesheet\">" +
                                                     "#showmenupages .has-sub ul li:hover a\r\n                                                {\r\ncolor:lightyellow;\r\n" +
-                                                    "                                                    background-color:" + Fstcol + ";\r\n\r\n" +
-                                                    "                                                }\r\n#showmenupages .has-sub ul li a\r\n        {\r\nborder-bottom: 1px dotted " + Fstcol + ";\r\n}\r\nul li\r\n{\r\n  border-bottom: 1px dotted " + Fstcol + ";\r\n            border-right: 1px dotted " + Fstcol + ";\r\n}\r\nul li:hover\r\n        {\r\ncolor:lightyellow;\r\n background-color:" + Fstcol + ";\r\n}\r\na:hover\r\n        {\r\ncolor:lightyellow;\r\n}\r\n                                                </style>\r\n                                                ";
+                                                    "                                                    background-color:" + headerColor + ";\r\n\r\n" +
+                                                    "                                                }\r\n#showmenupages .has-sub ul li a\r\n        {\r\nborder-bottom: 1px dotted " + headerColor + ";\r\n}\r\nul li\r\n{\r\n  border-bottom: 1px dotted " + headerColor + ";\r\n            border-right: 1px dotted " + headerColor + ";\r\n}\r\nul li:hover\r\n        {\r\ncolor:lightyellow;\r\n background-color:" + headerColor + ";\r\n}\r\na:hover\r\n        {\r\ncolor:lightyellow;\r\n}\r\n                                                </style>\r\n                                                ";
 
         this.Page.Header.Controls.Add(literalControl);
     }

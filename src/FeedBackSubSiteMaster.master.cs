@@ -106,7 +106,7 @@ public partial class FeedbackSubSiteMaster : System.Web.UI.MasterPage
                 {
                     string Desgname = "";
 
-                    sql = "select dm.desig_name from desig_master dm where dm.desig_code='" + EscapeSql(Desgcode.ToString()) + "' and collegecode='" + EscapeSql(Session["collegecode"].ToString()) + "'";
+                    sql = "select dm.desig_name from desig_master dm where dm.desig_code='" + EscapeSql(Desgcode) + "' and collegecode='" + EscapeSql(Session["collegecode"].ToString()) + "'";
                     Desgname = da.GetFunction(sql);
 
                     string sname = "";
@@ -118,9 +118,9 @@ public partial class FeedbackSubSiteMaster : System.Web.UI.MasterPage
                     Deptname = da.GetFunction(sql);
 
 
-                    lbslstaffname.Text = Convert.ToString(sname);
-                    lbldesignation.Text = Convert.ToString(Desgname);
-                    lbldept.Text = Convert.ToString(Deptname);
+                    lbslstaffname.Text = sname;
+                    lbldesignation.Text = Desgname;
+                    lbldept.Text = Deptname;
                 }
             }
             else
@@ -128,7 +128,7 @@ public partial class FeedbackSubSiteMaster : System.Web.UI.MasterPage
                 string name = "";
                 sql = "select full_name from usermaster where user_code='" + EscapeSql(Session["UserCode"]) + "'";
                 name = da.GetFunction(sql);
-                lbslstaffname.Text = Convert.ToString(name);
+                lbslstaffname.Text = name;
             }
 
         }
@@ -319,8 +319,7 @@ public partial class FeedbackSubSiteMaster : System.Web.UI.MasterPage
 
     private void EntryCheck()
     {
-        DataTable MHR = new DataTable();
-        MHR = this.BuildTable();
+        DataTable MHR = this.BuildTable();
         try
         {
             for (int i = 0; i < MHR.Rows.Count; i++)

@@ -11,9 +11,9 @@ using System.Net.Mail;
 public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
 {
     DataSet ds;
-    string check = null;
+    string grievid = null;
 
-    DataTable manualld;
+    DataTable sentmails;
 
     DateTime dt;
 
@@ -25,7 +25,7 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         ds = new DataSet();
-        check = ASLib.DecryptData(Request.QueryString["GrievID"]);
+        grievid = ASLib.DecryptData(Request.QueryString["GrievID"]);
         showsubid = Convert.ToInt32(Request.QueryString["showsubid"]);
         // A postback keeps the boxes as the user left them; btnsend_Click sends them.
         if (IsPostBack)
@@ -40,7 +40,7 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
             Session["AuthText"] = guid.ToString();
 
             ds = ASLib.FillDataset("Select Query_Sent_Mail, Query_Sent_Mail_Details,Query_Sent_Mail_Cc, Query_Sent_Mail_BCc  from Grievance_Mail_Master "
-                           + " where Query_Id_Ref = " + Convert.ToInt32(check) + "", "Table");
+                           + " where Query_Id_Ref = " + Convert.ToInt32(grievid) + "", "Table");
 
             txtsub.Text = Convert.ToString(ds.Tables[0].Rows[0]["Query_Sent_Mail"]);
             txtbody.Text = Convert.ToString(ds.Tables[0].Rows[0]["Query_Sent_Mail_Details"]);
@@ -191,7 +191,7 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
 
 
             string FromDisplayName = "DravitorApp";
-            string mailsub = Convert.ToString(ds.Tables[0].Rows[0]["Query_Sent_Mail"]);
+            string strto = Convert.ToString(ds.Tables[0].Rows[0]["Query_Sent_Mail"]);
 
             var CctoMail = Convert.ToString(ds.Tables[0].Rows[0]["Query_Sent_Mail_Cc"]);
             var BCctoMail = Convert.ToString(ds.Tables[0].Rows[0]["Query_Sent_Mail_BCc"]);
@@ -205,7 +205,7 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
                 if ((Convert.ToString(ds.Tables[0].Rows[0]["Query_Sent_Mail_Cc"]).Length > 4)
                 )
                 {
-                    msg.To.Add(mailsub.ToString());
+                    msg.To.Add(strto);
                     msg.CC.Add(CctoMail.ToString());
                     if (BCctoMail.Length > 4)
                     {
@@ -218,7 +218,7 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
                 else if ((Convert.ToString(ds.Tables[0].Rows[0]["Query_Sent_Mail_BCc"]).Length > 4)
                 )
                 {
-                    msg.To.Add(mailsub.ToString());
+                    msg.To.Add(strto);
                     msg.Bcc.Add(BCctoMail.ToString());
                     msg.From = new System.Net.Mail.MailAddress(ConfigurationManager.AppSettings["MailHoster"], FromDisplayName);
                     SmtpClient smt = new SmtpClient();
@@ -227,7 +227,7 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
             }
             else 
             {
-                msg.To.Add(mailsub.ToString());
+                msg.To.Add(strto);
 
                 msg.From = new System.Net.Mail.MailAddress(ConfigurationManager.AppSettings["MailHoster"], FromDisplayName);
 
@@ -254,7 +254,7 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
                     Attcustdet.updownmailstatus("Update  mail_master set nowmailsent = '1' where s_id = '" + subjectid + "' and s_inst_code = '" + Request.Cookies["Dravitor_InstCode"].Value.ToString().Trim().Replace("'", "''") + "'");
 
                     ds = ASLib.FillDataset("Select Query_Sent_Mail, Query_Sent_Mail_Details  from Grievance_Mail_Master "
-                                   + " where Query_Id_Ref = " + Convert.ToInt32(check) + "", "GQTable");
+                                   + " where Query_Id_Ref = " + Convert.ToInt32(grievid) + "", "GQTable");
 
                     if (subjectid == 1)
                     {
@@ -361,9 +361,9 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
                 }
 
 
-                manualld = Attcustdet.select_emailsendstatus(" and showmailid <> 0 and s_inst_code = '" + Request.Cookies["Dravitor_InstCode"].Value.ToString().Trim().Replace("'", "''") + "'");
+                sentmails = Attcustdet.select_emailsendstatus(" and showmailid <> 0 and s_inst_code = '" + Request.Cookies["Dravitor_InstCode"].Value.ToString().Trim().Replace("'", "''") + "'");
 
-                if (manualld.Rows.Count > 0)
+                if (sentmails.Rows.Count > 0)
                 {
                     Attcustdet.updownmailstatus("Update  mail_master set nowmailsent = '0' where showmailid <> 0 and s_inst_code = '" + Request.Cookies["Dravitor_InstCode"].Value.ToString().Trim().Replace("'", "''") + "'");
                 }
@@ -383,7 +383,7 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
         if (showsubid < 7)
         {
             ds = ASLib.FillDataset("Select Query_Sent_Mail, Query_Sent_Mail_Details from Grievance_Mail_Master "
-                                                + " where Query_Id_Ref = " + Convert.ToInt32(check) + "", "Table");
+                                                + " where Query_Id_Ref = " + Convert.ToInt32(grievid) + "", "Table");
       
 
 
@@ -411,7 +411,7 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
 
         if ((showsubid == 0) || (showsubid == 1) || (showsubid == 2) || (showsubid == 3) || (showsubid == 4))
         {
-            updatemail(Convert.ToInt32(check));
+            updatemail(Convert.ToInt32(grievid));
         }
         }
         else

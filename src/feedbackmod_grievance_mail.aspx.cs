@@ -49,28 +49,23 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
             {
                 if (showsubid == 0)
                 {
-                    string strSubjet = "New grievance query post - ";
-                    this.txtsub.Text = strSubjet;
+                    this.txtsub.Text = "New grievance query post - ";
                 }
                 else if (showsubid == 1)
                 {
-                    string strSubjet = "HOD close the grievance query post - " + Request.QueryString["GrievID"];
-                    this.txtsub.Text = strSubjet;
+                    this.txtsub.Text = "HOD close the grievance query post - " + Request.QueryString["GrievID"];
                 }
                 else if (showsubid == 2)
                 {
-                    string strSubjet = "Grievance query post mark for closing - " + Request.QueryString["GrievID"];
-                    this.txtsub.Text = strSubjet;
+                    this.txtsub.Text = "Grievance query post mark for closing - " + Request.QueryString["GrievID"];
                 }
                 else if (showsubid == 3)
                 {
-                    string strSubjet = "Refer Grievance query post mark for closing - " + Request.QueryString["GrievID"];
-                    this.txtsub.Text = strSubjet;
+                    this.txtsub.Text = "Refer Grievance query post mark for closing - " + Request.QueryString["GrievID"];
                 }
                 else if (showsubid == 4)
                 {
-                    string strSubjet = "New comment update for grievance query post - " + Request.QueryString["GrievID"];
-                    this.txtsub.Text = strSubjet;
+                    this.txtsub.Text = "New comment update for grievance query post - " + Request.QueryString["GrievID"];
                 }
 
             }
@@ -206,10 +201,10 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
                 )
                 {
                     msg.To.Add(strto);
-                    msg.CC.Add(CctoMail.ToString());
+                    msg.CC.Add(CctoMail);
                     if (BCctoMail.Length > 4)
                     {
-                        msg.Bcc.Add(BCctoMail.ToString());
+                        msg.Bcc.Add(BCctoMail);
                     }
                     msg.From = new System.Net.Mail.MailAddress(ConfigurationManager.AppSettings["MailHoster"], FromDisplayName);
                     SmtpClient smt = new SmtpClient();
@@ -219,7 +214,7 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
                 )
                 {
                     msg.To.Add(strto);
-                    msg.Bcc.Add(BCctoMail.ToString());
+                    msg.Bcc.Add(BCctoMail);
                     msg.From = new System.Net.Mail.MailAddress(ConfigurationManager.AppSettings["MailHoster"], FromDisplayName);
                     SmtpClient smt = new SmtpClient();
                     smt.Send(msg);
@@ -340,7 +335,7 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
                     msg.Subject = mailsub;
                     msg.Body = Convert.ToString(ds.Tables["GQTable"].Rows[0]["Query_Sent_Mail_Details"]);
                     msg.IsBodyHtml = true;
-                    msg.To.Add(mailsub.ToString());
+                    msg.To.Add(mailsub);
 
 
                     msg.From = new System.Net.Mail.MailAddress(ConfigurationManager.AppSettings["MailHoster"], FromDisplayName);
@@ -429,23 +424,22 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
 
     public DateTime ServerDateCurrentDate_org()
     {
-        String strConnection = "";
-        strConnection = Convert.ToString(Application["Connection_string"]);
-        if (Request.PathInfo.ToString().Contains("Attendance_ODBC") == true)
+        String strConnection = Convert.ToString(Application["Connection_string"]);
+        if (Request.PathInfo.Contains("Attendance_ODBC"))
         {
             strConnection = Convert.ToString(Application["Connection_string_ODBC"]);
         }
         else if (Request.Cookies["Vis_Database"] != null)
         {
-            if (Convert.ToString(Request.Cookies["Vis_Database"].Value).Trim() == "Attendance_ODBC")
+            if (Request.Cookies["Vis_Database"].Value.Trim() == "Attendance_ODBC")
             {
                     strConnection = Convert.ToString(Application["Connection_string_ODBC"]);
             }
-            else if (Convert.ToString(Request.Cookies["Vis_Database"].Value).Trim() == "Attendance_ODBC_fba")
+            else if (Request.Cookies["Vis_Database"].Value.Trim() == "Attendance_ODBC_fba")
             {
                 strConnection = Convert.ToString(System.Configuration.ConfigurationManager.ConnectionStrings["Dravitor_Connection_ODBC_fba"]);
             }
-            else if (Convert.ToString(Request.Cookies["Vis_Database"].Value).Trim() == "Attendance_ODBC_fba_test")
+            else if (Request.Cookies["Vis_Database"].Value.Trim() == "Attendance_ODBC_fba_test")
             {
                 strConnection = Convert.ToString(System.Configuration.ConfigurationManager.ConnectionStrings["Dravitor_Connection_ODBC_fba_test"]);
             }
@@ -470,11 +464,11 @@ public partial class AttendanceMOD_Grievance_Mail : System.Web.UI.Page
             time = Convert.ToDateTime(ds.Tables[0].Rows[0]["today"]);
             year = Convert.ToInt32(ds.Tables[0].Rows[0]["Year"]);
             zone = Convert.ToString(ds.Tables[0].Rows[0]["zone"]);
-            if ((Convert.ToBoolean(int.TryParse(zone, out num))) && (num == 0))
+            if (int.TryParse(zone, out num) && (num == 0))
             {
                 if (year >= 2015)
                 {
-                    time = Convert.ToDateTime(time.AddHours(5.5));
+                    time = time.AddHours(5.5);
                 }
             }
         }
